@@ -1,0 +1,253 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Networking;
+using System;
+using System.IO;
+using System.Collections.Generic;
+
+/// <summary>
+/// Plain serializable copy of the persistent fields, used only for JSON save and load.
+/// </summary>
+[Serializable]
+class GameDataClass {
+    public bool dev;    //dev mode
+    public bool video;  //recording
+    public bool sound;  //sfx on
+    public bool music;  //music on
+    public int noPlays;  //no plays
+    //game options
+    public string moon;
+    public bool invertControls;
+    //Europa
+    public int europaLevel; //current level
+    public bool[] europaLevelComplete; //completed flag
+    public bool[] europaLevelAvailable; //available flag
+    public int[] europaLevelStars; //stars collected in level
+    //Ganymede
+    public int ganymedeLevel; //current level
+    public bool[] ganymedeLevelComplete; //completed flag
+    public bool[] ganymedeLevelAvailable; //available flag
+    public int[] ganymedeLevelStars; //stars collected in level
+    //Io
+    public int ioLevel; //current level
+    public bool[] ioLevelComplete; //completed flag
+    public bool[] ioLevelAvailable; //available flag
+    public int[] ioLevelStars; //stars collected in level
+}
+
+/// <summary>
+/// Persistent singleton holding settings and per-moon progress; each moon has six levels in 0-based
+/// arrays.
+/// </summary>
+public class GameData : MonoBehaviour
+{
+    //SINGLETON
+    public static GameData gD = null;
+
+    public int startCheckPoint;
+    bool testAds;
+
+    //checkpoint state
+    public static bool checkpointUsed;//if true win cannot get a star
+    public static int checkpointNo; //player position
+
+    void Awake()
+    {
+        // The first instance survives scene loads; duplicates that later scenes bring in destroy
+        // themselves.
+        if (gD == null)
+        {
+            // Only the first instance's inspector value is used.
+            checkpointNo = startCheckPoint;
+            DontDestroyOnLoad(gameObject);
+            gD = this;
+
+            Load();
+
+            StartCoroutine(RA());
+        }
+        else
+        {
+            Debug.Log("KILLING GAMEDATA");
+            Destroy(gameObject);
+        }
+    }
+
+    //PERSISTENT SETTINGS
+    //dev mode
+    public bool dev;
+    //recording
+    public bool video;
+    //sound
+    public bool sound;
+    //music
+    public bool music;
+    //no plays
+    public int noPlays;
+
+    //game options
+    public string moon;
+    public bool invertControls;
+
+    public int europaLevel;
+    public bool[] europaLevelComplete; //completed flag
+    public bool[] europaLevelAvailable; //available flag
+    public int[] europaLevelStars; //stars collected in level
+
+    public int ganymedeLevel;
+    public bool[] ganymedeLevelComplete; //completed flag
+    public bool[] ganymedeLevelAvailable; //available flag
+    public int[] ganymedeLevelStars; //stars collected in level
+
+    public int ioLevel;
+    public bool[] ioLevelComplete; //completed flag
+    public bool[] ioLevelAvailable; //available flag
+    public int[] ioLevelStars; //stars collected in level
+
+    private void OnDisable()
+    {
+        Debug.Log("DISABLED GAMEDATA");
+    }
+
+    /// <summary>
+    /// Arrays are assigned by reference into the DTO, and the file is overwritten in full on every
+    /// call.
+    /// </summary>
+    public void Save()
+    {
+        Debug.Log("SAVE GAMEDATA");
+        //write 
+        GameDataClass gD = new GameDataClass();
+
+        gD.dev = dev;
+        gD.video = video;
+        gD.sound = sound;
+        gD.music = music;
+        gD.noPlays = noPlays;
+        gD.moon = moon;
+        gD.invertControls = invertControls;
+        gD.europaLevel = europaLevel;
+        gD.europaLevelComplete = europaLevelComplete;
+        gD.europaLevelAvailable = europaLevelAvailable;
+        gD.europaLevelStars = europaLevelStars;
+        gD.ganymedeLevel = ganymedeLevel;
+        gD.ganymedeLevelComplete = ganymedeLevelComplete;
+        gD.ganymedeLevelAvailable = ganymedeLevelAvailable;
+        gD.ganymedeLevelStars = ganymedeLevelStars;
+        gD.ioLevel = ioLevel;
+        gD.ioLevelComplete = ioLevelComplete;
+        gD.ioLevelAvailable = ioLevelAvailable;
+        gD.ioLevelStars = ioLevelStars;
+
+        File.WriteAllText(Application.persistentDataPath + "/gameData.json", JsonUtility.ToJson(gD));
+    }
+
+    /// <summary>
+    /// Fields missing from the file keep JsonUtility defaults, and arrays absent from older files
+    /// may then be null.
+    /// </summary>
+    public void Load()
+    {
+        if (File.Exists(Application.persistentDataPath + "/gameData.json"))
+        {
+            Debug.Log("Loading GameData from disk");
+            //read 
+            GameDataClass gD = JsonUtility.FromJson<GameDataClass>(File.ReadAllText(Application.persistentDataPath + "/gameData.json"));
+
+            //player data
+            dev = gD.dev;
+            video = gD.video;
+            sound = gD.sound;
+            music = gD.music;
+            noPlays = gD.noPlays;
+            moon = gD.moon;
+            invertControls = gD.invertControls;
+            europaLevel = gD.europaLevel;
+            europaLevelComplete = gD.europaLevelComplete;
+            europaLevelAvailable = gD.europaLevelAvailable;
+            europaLevelStars = gD.europaLevelStars;
+            ganymedeLevel = gD.ganymedeLevel;
+            ganymedeLevelComplete = gD.ganymedeLevelComplete;
+            ganymedeLevelAvailable = gD.ganymedeLevelAvailable;
+            ganymedeLevelStars = gD.ganymedeLevelStars;
+            ioLevel = gD.ioLevel;
+            ioLevelComplete = gD.ioLevelComplete;
+            ioLevelAvailable = gD.ioLevelAvailable;
+            ioLevelStars = gD.ioLevelStars;
+        }
+        else
+        {
+            //inital value
+            dev = false;
+            video = false;
+            sound = true;
+            music = true;
+            noPlays = 0;
+            moon = "europa";
+            invertControls = false;
+            //initial level settings
+            //Europa
+            europaLevel = 0; //current level
+            // Europa level 1 stays locked here while Ganymede and Io each unlock their first
+            // level.
+            europaLevelComplete = new bool[6];
+            europaLevelAvailable = new bool[6];
+            europaLevelStars = new int[6];
+            for (int i = 0; i < 6; i++)
+            {
+                europaLevelComplete[i] = false; //completed flag
+                europaLevelAvailable[i] = false; //available flag
+                europaLevelStars[i] = 0; //stars collected in level
+            }
+            //Ganymede
+            ganymedeLevel = 0; //current level
+            ganymedeLevelComplete = new bool[6];
+            ganymedeLevelAvailable = new bool[6];
+            ganymedeLevelStars = new int[6];
+            for (int i = 0; i < 6; i++)
+            {
+                ganymedeLevelComplete[i] = false; //completed flag
+                ganymedeLevelAvailable[i] = false; //available flag
+                ganymedeLevelStars[i] = 0; //stars collected in level
+            }
+            ganymedeLevelAvailable[0] = true; //available flag
+            //Io
+            ioLevel = 0; //current level
+            ioLevelComplete = new bool[6];
+            ioLevelAvailable = new bool[6];
+            ioLevelStars = new int[6];
+            for (int i = 0; i < 6; i++)
+            {
+                ioLevelComplete[i] = false; //completed flag
+                ioLevelAvailable[i] = false; //available flag
+                ioLevelStars[i] = 0; //stars collected in level
+            }
+            ioLevelAvailable[0] = true; //available flag
+
+            Debug.Log("Creating GameData presets...");
+            // Writes the defaults right away so later runs take the file path.
+            Save();
+        }
+    }
+
+
+    //REMOTE ANALYTICS
+    public IEnumerator RA()
+    {
+        Debug.Log("RA");
+        WWWForm form = new WWWForm();
+        form.AddField("function", "Analytics");
+        form.AddField("game", "LRMP");
+        form.AddField("os", "ANDROID");
+        form.AddField("deviceId", SystemInfo.deviceUniqueIdentifier);
+        UnityWebRequest www = UnityWebRequest.Post("https://game-analytics.example/RA", form);
+        yield return www.SendWebRequest();
+            if (www.isNetworkError || www.isHttpError)
+            {
+            }
+            else
+            {
+                Debug.Log(www.downloadHandler.text);
+            }
+    }
+}
