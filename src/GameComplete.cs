@@ -222,7 +222,7 @@ public class GameComplete : MonoBehaviour
             stars = 3;
         } else
         //2 star
-        if (!GameData.checkpointUsed && !gameManagerScr.damaged || gameManagerScr.loneSurvivorCollected)
+        if (!GameData.checkpointUsed && (!gameManagerScr.damaged || gameManagerScr.loneSurvivorCollected))
         {
             stars2Obj.SetActive(true);
             stars = 2;

@@ -188,8 +188,6 @@ public class GameData : MonoBehaviour
             //initial level settings
             //Europa
             europaLevel = 0; //current level
-            // Europa level 1 stays locked here while Ganymede and Io each unlock their first
-            // level.
             europaLevelComplete = new bool[6];
             europaLevelAvailable = new bool[6];
             europaLevelStars = new int[6];
@@ -199,6 +197,7 @@ public class GameData : MonoBehaviour
                 europaLevelAvailable[i] = false; //available flag
                 europaLevelStars[i] = 0; //stars collected in level
             }
+            europaLevelAvailable[0] = true; //available flag
             //Ganymede
             ganymedeLevel = 0; //current level
             ganymedeLevelComplete = new bool[6];
