@@ -28,7 +28,7 @@ namespace UnityEngine
             for (bool found = true; found;)
             {
                 found = false;
-                foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.awake))
+                foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.awake && b.gameObject.activeInHierarchy))
                 {
                     found = behaviour.awake = true;
                     behaviour.Call("Awake");
@@ -37,7 +37,7 @@ namespace UnityEngine
                         behaviour.Call("OnEnable");
                     }
                 }
-                foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.awake && b.enabled && !b.started))
+                foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.awake && b.enabled && !b.started && b.gameObject.activeInHierarchy))
                 {
                     found = behaviour.started = true;
                     behaviour.Call("Start");
