@@ -129,9 +129,9 @@ namespace UnityEngine
             coroutine.until = Time.time + (coroutine.routine.Current is WaitForSeconds wait ? wait.seconds : 0f);
         }
 
-        // OnDisable on the awake behaviours of an active object and its active descendants; their
-        // coroutines stop.
-        internal static void Disable(GameObject gameObject)
+        // OnEnable or OnDisable on the awake behaviours of an active object and its active
+        // descendants; a disable stops their coroutines.
+        internal static void Switch(GameObject gameObject, bool enable)
         {
             if (!gameObject.activeInHierarchy)
             {
@@ -139,34 +139,23 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
             {
-                if (behaviour.awake && behaviour.enabled)
-                {
-                    behaviour.Call("OnDisable");
-                }
-                coroutines.RemoveAll(c => c.owner == behaviour);
+                Switch(behaviour, enable);
             }
             for (int i = 0; i < gameObject.transform.childCount; i++)
             {
-                Disable(gameObject.transform.GetChild(i).gameObject);
+                Switch(gameObject.transform.GetChild(i).gameObject, enable);
             }
         }
 
-        internal static void Enable(GameObject gameObject)
+        static void Switch(MonoBehaviour behaviour, bool enable)
         {
-            if (!gameObject.activeInHierarchy)
+            if (behaviour.awake && behaviour.enabled)
             {
-                return;
+                behaviour.Call(enable ? "OnEnable" : "OnDisable");
             }
-            foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
+            if (!enable)
             {
-                if (behaviour.awake && behaviour.enabled)
-                {
-                    behaviour.Call("OnEnable");
-                }
-            }
-            for (int i = 0; i < gameObject.transform.childCount; i++)
-            {
-                Enable(gameObject.transform.GetChild(i).gameObject);
+                coroutines.RemoveAll(c => c.owner == behaviour);
             }
         }
 
@@ -176,18 +165,14 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour behaviour && component.gameObject.activeInHierarchy)
                 {
-                    if (behaviour.awake && behaviour.enabled)
-                    {
-                        behaviour.Call("OnDisable");
-                    }
-                    coroutines.RemoveAll(c => c.owner == behaviour);
+                    Switch(behaviour, false);
                 }
                 component.gameObject.components.Remove(component);
                 component.destroyed = true;
             }
             else if (target is GameObject gameObject && !gameObject.destroyed)
             {
-                Disable(gameObject);
+                Switch(gameObject, false);
                 gameObject.transform.SetParent(null);
                 Drop(gameObject);
             }

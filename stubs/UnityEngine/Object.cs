@@ -60,12 +60,12 @@ namespace UnityEngine
             }
             if (!value)
             {
-                Engine.Disable(this);
+                Engine.Switch(this, false);
             }
             activeSelf = value;
             if (value)
             {
-                Engine.Enable(this);
+                Engine.Switch(this, true);
             }
         }
 
