@@ -9,8 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // One test a job, each through the example's scene, driven as its commands drive it.
-public class JobTests
+public class JobTests : IDisposable
 {
+    static readonly string saveFolders = Path.Combine(Path.GetTempPath(), "game-tests");
     readonly StringWriter log = new StringWriter();
 
     public JobTests()
@@ -19,10 +20,12 @@ public class JobTests
         Fresh();
     }
 
+    public void Dispose() => Directory.Delete(saveFolders, true);
+
     static void Fresh()
     {
         Engine.Reset();
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Application.persistentDataPath = Path.Combine(saveFolders, Path.GetRandomFileName());
         GameData.gD = null;
         GameData.checkpointUsed = false;
         GameData.checkpointNo = 0;
