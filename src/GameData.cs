@@ -239,7 +239,7 @@ public class GameData : MonoBehaviour
         form.AddField("game", "LRMP");
         form.AddField("os", "ANDROID");
         form.AddField("deviceId", SystemInfo.deviceUniqueIdentifier);
-        UnityWebRequest www = UnityWebRequest.Post("https://game-analytics.example/RA", form);
+        using UnityWebRequest www = UnityWebRequest.Post("https://game-analytics.example/RA", form);
         yield return www.SendWebRequest();
             if (www.isNetworkError || www.isHttpError)
             {

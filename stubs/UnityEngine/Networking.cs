@@ -21,7 +21,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         string url;
         WWWForm form;
@@ -39,5 +39,8 @@ namespace UnityEngine.Networking
             downloadHandler.text = "received " + form;
             return this;
         }
+
+        // Nothing native to release here.
+        public void Dispose() { }
     }
 }
