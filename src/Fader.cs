@@ -44,7 +44,7 @@ public class Fader : MonoBehaviour
                 if (nextScene != "none")
                 {
                     SceneManager.LoadScene(nextScene);
-                };
+                }
             }
         }
         sprite.color = new Color(1f, 1f, 1f, alpha);
