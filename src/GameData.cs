@@ -117,29 +117,29 @@ public class GameData : MonoBehaviour
     {
         Debug.Log("SAVE GAMEDATA");
         //write 
-        GameDataClass gD = new GameDataClass();
+        GameDataClass data = new GameDataClass();
 
-        gD.dev = dev;
-        gD.video = video;
-        gD.sound = sound;
-        gD.music = music;
-        gD.noPlays = noPlays;
-        gD.moon = moon;
-        gD.invertControls = invertControls;
-        gD.europaLevel = europaLevel;
-        gD.europaLevelComplete = europaLevelComplete;
-        gD.europaLevelAvailable = europaLevelAvailable;
-        gD.europaLevelStars = europaLevelStars;
-        gD.ganymedeLevel = ganymedeLevel;
-        gD.ganymedeLevelComplete = ganymedeLevelComplete;
-        gD.ganymedeLevelAvailable = ganymedeLevelAvailable;
-        gD.ganymedeLevelStars = ganymedeLevelStars;
-        gD.ioLevel = ioLevel;
-        gD.ioLevelComplete = ioLevelComplete;
-        gD.ioLevelAvailable = ioLevelAvailable;
-        gD.ioLevelStars = ioLevelStars;
+        data.dev = dev;
+        data.video = video;
+        data.sound = sound;
+        data.music = music;
+        data.noPlays = noPlays;
+        data.moon = moon;
+        data.invertControls = invertControls;
+        data.europaLevel = europaLevel;
+        data.europaLevelComplete = europaLevelComplete;
+        data.europaLevelAvailable = europaLevelAvailable;
+        data.europaLevelStars = europaLevelStars;
+        data.ganymedeLevel = ganymedeLevel;
+        data.ganymedeLevelComplete = ganymedeLevelComplete;
+        data.ganymedeLevelAvailable = ganymedeLevelAvailable;
+        data.ganymedeLevelStars = ganymedeLevelStars;
+        data.ioLevel = ioLevel;
+        data.ioLevelComplete = ioLevelComplete;
+        data.ioLevelAvailable = ioLevelAvailable;
+        data.ioLevelStars = ioLevelStars;
 
-        File.WriteAllText(Application.persistentDataPath + "/gameData.json", JsonUtility.ToJson(gD));
+        File.WriteAllText(Application.persistentDataPath + "/gameData.json", JsonUtility.ToJson(data));
     }
 
     /// <summary>
@@ -152,28 +152,28 @@ public class GameData : MonoBehaviour
         {
             Debug.Log("Loading GameData from disk");
             //read 
-            GameDataClass gD = JsonUtility.FromJson<GameDataClass>(File.ReadAllText(Application.persistentDataPath + "/gameData.json"));
+            GameDataClass data = JsonUtility.FromJson<GameDataClass>(File.ReadAllText(Application.persistentDataPath + "/gameData.json"));
 
             //player data
-            dev = gD.dev;
-            video = gD.video;
-            sound = gD.sound;
-            music = gD.music;
-            noPlays = gD.noPlays;
-            moon = gD.moon;
-            invertControls = gD.invertControls;
-            europaLevel = gD.europaLevel;
-            europaLevelComplete = gD.europaLevelComplete;
-            europaLevelAvailable = gD.europaLevelAvailable;
-            europaLevelStars = gD.europaLevelStars;
-            ganymedeLevel = gD.ganymedeLevel;
-            ganymedeLevelComplete = gD.ganymedeLevelComplete;
-            ganymedeLevelAvailable = gD.ganymedeLevelAvailable;
-            ganymedeLevelStars = gD.ganymedeLevelStars;
-            ioLevel = gD.ioLevel;
-            ioLevelComplete = gD.ioLevelComplete;
-            ioLevelAvailable = gD.ioLevelAvailable;
-            ioLevelStars = gD.ioLevelStars;
+            dev = data.dev;
+            video = data.video;
+            sound = data.sound;
+            music = data.music;
+            noPlays = data.noPlays;
+            moon = data.moon;
+            invertControls = data.invertControls;
+            europaLevel = data.europaLevel;
+            europaLevelComplete = data.europaLevelComplete;
+            europaLevelAvailable = data.europaLevelAvailable;
+            europaLevelStars = data.europaLevelStars;
+            ganymedeLevel = data.ganymedeLevel;
+            ganymedeLevelComplete = data.ganymedeLevelComplete;
+            ganymedeLevelAvailable = data.ganymedeLevelAvailable;
+            ganymedeLevelStars = data.ganymedeLevelStars;
+            ioLevel = data.ioLevel;
+            ioLevelComplete = data.ioLevelComplete;
+            ioLevelAvailable = data.ioLevelAvailable;
+            ioLevelStars = data.ioLevelStars;
         }
         else
         {
