@@ -64,7 +64,7 @@ public class GameData : MonoBehaviour
 
             Load();
 
-            StartCoroutine(RA());
+            StartCoroutine(RemoteAnalytics());
         }
         else
         {
@@ -231,7 +231,7 @@ public class GameData : MonoBehaviour
 
 
     //REMOTE ANALYTICS
-    public IEnumerator RA()
+    public IEnumerator RemoteAnalytics()
     {
         Debug.Log("RA");
         WWWForm form = new WWWForm();
