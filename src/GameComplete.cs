@@ -17,7 +17,7 @@ public class GameComplete : MonoBehaviour
     public GameObject noDamageObj, noDamageObjPass;
     public GameObject stars1Obj, stars2Obj, stars3Obj;
     int stars;
-    Image[] childObjs;
+    Image[] childImages;
     bool fadeOut;
     float alpha = 1.0f;
     float speed = 0.5f;
@@ -26,10 +26,10 @@ public class GameComplete : MonoBehaviour
     void Start()
     {
         // Assumes every direct child has an Image; the fade loop reads each one by index.
-        childObjs = new Image[transform.childCount];
+        childImages = new Image[transform.childCount];
         for (int i = 0; i < transform.childCount; i++)
         {
-            childObjs[i] = transform.GetChild(i).GetComponent<Image>();
+            childImages[i] = transform.GetChild(i).GetComponent<Image>();
         }
         gameManagerObj = GameObject.Find("GameManager");
         gameManagerScr = gameManagerObj.GetComponent<GameManager>();
@@ -174,7 +174,7 @@ public class GameComplete : MonoBehaviour
             }
             for (int i = 0; i < transform.childCount; i++)
             {
-                childObjs[i].color = new Color(1f, 1f, 1f, alpha);
+                childImages[i].color = new Color(1f, 1f, 1f, alpha);
             }
         }
     }
